@@ -109,5 +109,20 @@ namespace TH.Tests
                 Run("option \noption " + program + "\n", "OK", "Yes"));
             WaitFor(() => File.Exists(program + ".ran"));
         }
+
+        [Fact]
+        public void ExecOpensTheBookAndDeletesItsFolderWhenThePlayerEnds()
+        {
+            string seen = Path.Combine(dir, "seen");
+            File.WriteAllText(Path.Combine(dir, "page.txt"), "page");
+            File.WriteAllText(Path.Combine(dir, "Player.exe"), "#!/bin/sh\nd=$(dirname \"$0\")\n(echo \"$d\"; ls \"$d\") > " + seen + "\nsleep 1\n");
+            Sh("cd " + dir + " && chmod +x Player.exe && zip -q -P ZIP_PASSWORD_PLACEHOLDER book.zip Player.exe page.txt");
+            Run("exec \"" + dir + "/book.zip\"\n");
+            WaitFor(() => File.Exists(seen));
+            string[] lines = File.ReadAllLines(seen);
+            Assert.StartsWith(Path.GetTempPath(), lines[0]);
+            Assert.Equal(new[] { "Player.exe", "page.txt" }, lines.Skip(1));
+            WaitFor(() => !Directory.Exists(lines[0]));
+        }
     }
 }

@@ -1,0 +1,2 @@
+@echo off
+unzip -o -P %1 %3 -d %2
