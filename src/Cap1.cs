@@ -21,12 +21,14 @@ namespace TH
             axShockwaveFlash1.LoadMovie(0, appPath + @"\TH.swf");
             axShockwaveFlash1.SetVariable("appPath", appPath + @"\");
             RegistryKey baseRegistryKey = Registry.LocalMachine;
-            RegistryKey subKey = baseRegistryKey.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\{AD288EE8-34B2-4331-A122-4817193673D0}");
-            string path = (string)subKey.GetValue("InstallLocation");
+            RegistryKey subKey = baseRegistryKey.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\{AD288EE8-34B2-4331-A122-4817193673D0}");
+            string path = (string)subKey?.GetValue("InstallLocation");
             if (null != path) path += @"\VR_JUNIOR.exe";
-            subKey = baseRegistryKey.CreateSubKey(@"Software\Aclass\Hiteach");
-            string pathHITEACH = (string)subKey.GetValue("Path");
+            subKey?.Close();
+            subKey = baseRegistryKey.OpenSubKey(@"Software\Aclass\Hiteach");
+            string pathHITEACH = (string)subKey?.GetValue("Path");
             if (null != pathHITEACH) pathHITEACH += @"Hiteach.exe";
+            subKey?.Close();
             if (null != path) axShockwaveFlash1.SetVariable("application1", path);
             if (null != pathHITEACH) axShockwaveFlash1.SetVariable("application2", pathHITEACH);
         }
@@ -83,8 +85,13 @@ namespace TH
             ProcessStartInfo info_open_player = new ProcessStartInfo(mountPath);
             info_open_player.WindowStyle = ProcessWindowStyle.Maximized;
             open_player.StartInfo = info_open_player;
-            open_player.Start();
-            open_player.WaitForExit();
+            if (p.ExitCode == 0)
+            {
+                open_player.Start();
+                open_player.WaitForExit();
+            }
+            p.Dispose();
+            open_player.Dispose();
 
             if (Directory.Exists(tempPath)) {
                 Directory.Delete(tempPath, true);

@@ -90,6 +90,20 @@ namespace TH.Tests
                     Put(hiteach, "Path", path);
                 }
             }
+            // A user who may not write the machine's registry starts TH, with a registry of its own, and opens a book
+            // that fails to unzip: TH must only read the registry, and go on.
+            string registry = Directory.CreateDirectory(Path.Combine(dir, "LocalMachine")).FullName, cmd = Path.Combine(dir, "cmd");
+            File.WriteAllText(cmd, "#!/bin/sh\ntouch \"$0.ran\"\nexit 1\n");
+            Sh("chmod +x " + cmd);
+            var start = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TH.exe")) { UseShellExecute = false, RedirectStandardInput = true };
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = dir;
+            start.EnvironmentVariables["COMSPEC"] = cmd;
+            var th = Process.Start(start);
+            th.StandardInput.WriteLine("exec book.zip");
+            WaitFor(() => File.Exists(cmd + ".ran"));
+            Assert.False(th.WaitForExit(1000));
+            th.Kill();
+            Assert.Empty(Directory.GetFileSystemEntries(registry));
         }
 
         [Fact]
