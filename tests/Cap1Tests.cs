@@ -53,6 +53,15 @@ namespace TH.Tests
             Process.Start(new ProcessStartInfo("sh", "-c \"" + script + "\"") { UseShellExecute = false }).WaitForExit();
         }
 
+        // Writes a program that leaves NAME.ran beside itself when it runs, then fails.
+        string Script(string name)
+        {
+            string script = Path.Combine(dir, name);
+            File.WriteAllText(script, "#!/bin/sh\ntouch \"$0.ran\"\nexit 1\n");
+            Sh("chmod +x " + script);
+            return script;
+        }
+
         static void WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 100 && !done(); i++) Thread.Sleep(100);
@@ -92,9 +101,7 @@ namespace TH.Tests
             }
             // A user who may not write the machine's registry starts TH, with a registry of its own, and opens a book
             // that fails to unzip: TH must only read the registry, and go on.
-            string registry = Directory.CreateDirectory(Path.Combine(dir, "LocalMachine")).FullName, cmd = Path.Combine(dir, "cmd");
-            File.WriteAllText(cmd, "#!/bin/sh\ntouch \"$0.ran\"\nexit 1\n");
-            Sh("chmod +x " + cmd);
+            string registry = Directory.CreateDirectory(Path.Combine(dir, "LocalMachine")).FullName, cmd = Script("cmd");
             var start = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TH.exe")) { UseShellExecute = false, RedirectStandardInput = true };
             start.EnvironmentVariables["MONO_REGISTRY_PATH"] = dir;
             start.EnvironmentVariables["COMSPEC"] = cmd;
@@ -116,9 +123,7 @@ namespace TH.Tests
         [Fact]
         public void OptionSaysWhenNotInstalledAndStartsTheProgramOnYes()
         {
-            string program = Path.Combine(dir, "program");
-            File.WriteAllText(program, "#!/bin/sh\ntouch \"$0.ran\"\n");
-            Sh("chmod +x " + program);
+            string program = Script("program");
             Assert.Equal(new[] { "Phần mềm này chưa được cài đặt!", "Bạn muốn khởi động chương trình này?", "closed" },
                 Run("option \noption " + program + "\n", "OK", "Yes"));
             WaitFor(() => File.Exists(program + ".ran"));
