@@ -3,9 +3,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Compression;
 using Microsoft.Win32;
-using Microsoft;
 namespace TH
 {
     public partial class Cap1 : Form
