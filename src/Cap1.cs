@@ -67,13 +67,12 @@ namespace TH
 
             var txt = "ZIP_PASSWORD_PLACEHOLDER";
 
-            var destinationpath = tempPath;
             var sourceZipPath = pathzipfile.ToString().Replace("\"", string.Empty);
             var cmd_unzip = "unzip.bat";
             Process p = new Process();
             ProcessStartInfo info = new ProcessStartInfo();
             info.FileName = Environment.GetEnvironmentVariable("COMSPEC");
-            info.Arguments = string.Format(@"/C {0} ""{1}"" ""{2}"" ""{3}""", cmd_unzip, txt, destinationpath, sourceZipPath);
+            info.Arguments = string.Format(@"/C {0} ""{1}"" ""{2}"" ""{3}""", cmd_unzip, txt, tempPath, sourceZipPath);
             info.WindowStyle = ProcessWindowStyle.Hidden;
             p.StartInfo = info;
             p.Start();
