@@ -61,25 +61,25 @@ namespace TH
         private void OpenBookExec(object pathzipfile)
         {
             var tempPath = Path.Combine(temp, Path.GetRandomFileName());
-            var mountPath = tempPath + @"\Player.exe";
+            var playerPath = tempPath + @"\Player.exe";
 
             Directory.CreateDirectory(tempPath);
 
-            var txt = "ZIP_PASSWORD_PLACEHOLDER";
+            var password = "ZIP_PASSWORD_PLACEHOLDER";
 
             var sourceZipPath = pathzipfile.ToString().Replace("\"", string.Empty);
             var cmd_unzip = "unzip.bat";
             Process p = new Process();
             ProcessStartInfo info = new ProcessStartInfo();
             info.FileName = Environment.GetEnvironmentVariable("COMSPEC");
-            info.Arguments = string.Format(@"/C {0} ""{1}"" ""{2}"" ""{3}""", cmd_unzip, txt, tempPath, sourceZipPath);
+            info.Arguments = string.Format(@"/C {0} ""{1}"" ""{2}"" ""{3}""", cmd_unzip, password, tempPath, sourceZipPath);
             info.WindowStyle = ProcessWindowStyle.Hidden;
             p.StartInfo = info;
             p.Start();
             p.WaitForExit();
 
             Process open_player = new Process();
-            ProcessStartInfo info_open_player = new ProcessStartInfo(mountPath);
+            ProcessStartInfo info_open_player = new ProcessStartInfo(playerPath);
             info_open_player.WindowStyle = ProcessWindowStyle.Maximized;
             open_player.StartInfo = info_open_player;
             if (p.ExitCode == 0)
